@@ -82,7 +82,8 @@ int64_t sdc_classifier_AutoClassifyCloud(void *classifier, void *cloud, sdc_outp
             zmax = in->z[i];
     }
 
-    /* band[i] is point i's band; x, y and z hold one group's coordinates at a time. */
+    /* band[i] is point i's band; x, y and z hold one group's coordinates at a time. One byte more
+     * keeps an empty cloud from reading as out of memory. */
     int64_t *band = malloc((size_t)in->count * sizeof(int64_t) + 1);
     double *x = malloc((size_t)in->count * 3 * sizeof(double) + 1);
     int64_t result = band != NULL && x != NULL ? SDE_OK : SDE_OUT_OF_MEMORY;
