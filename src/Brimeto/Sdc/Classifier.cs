@@ -53,12 +53,10 @@ namespace Brimeto.Sdc
                 progressCallbackPtr = Marshal.GetFunctionPointerForDelegate(progressCallback);
             }
 
-            IntPtr internalCallbackPtr = IntPtr.Zero;
-
             // A new wrapper is built on every call because it captures this call's classDelegate.
             internalClassificationCallback = new ClassificationInternalDelegate(OnClassification);
 
-            internalCallbackPtr = Marshal.GetFunctionPointerForDelegate(internalClassificationCallback);
+            IntPtr internalCallbackPtr = Marshal.GetFunctionPointerForDelegate(internalClassificationCallback);
 
             // Both user data pointers are zero, so state reaches the callback only through the
             // closure.
