@@ -12,7 +12,7 @@ namespace Brimeto.Sdc
     }
 
     /// <summary>
-    /// Tipi di classificazione outdoor (referenziati nel codice).
+    /// Tipi di classificazione outdoor.
     /// </summary>
     public enum sdcClassificationOutdoorType : long
     {
@@ -28,7 +28,7 @@ namespace Brimeto.Sdc
     }
 
     /// <summary>
-    /// Tipi di classificazione indoor (referenziati nel codice).
+    /// Tipi di classificazione indoor.
     /// </summary>
     public enum sdcClassificationIndoorType : long
     {
@@ -44,7 +44,7 @@ namespace Brimeto.Sdc
     }
 
     /// <summary>
-    /// Tipi di classificazione tunnel (referenziati nel codice).
+    /// Tipi di classificazione tunnel.
     /// </summary>
     public enum sdcClassificationTunnelType : long
     {
